@@ -84,7 +84,16 @@ partial class CGame : CGameSys
         
         base.Init("Tennis.ini");
         Init_Phase2("Tennis Elbow Manager");
-        
+
+        SaveData = new CWorldTour();
+        if (m_LoadTour)
+        {
+            string SReport = LoadOrRecoverSave();
+            if (SReport != null)
+            {
+                Debug.Log(SReport);
+            }
+        }
     }
 
     internal void ResetGame()
