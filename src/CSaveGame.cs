@@ -25,17 +25,17 @@ internal partial class PlayerRecord
     /// </summary>
     internal bool HasFlag(EHumanFlag a)
     {
-        return (byte)((byte)buflags & (byte)a) != 0;
+        return (buflags & a) != 0;
     }
 
     internal void Set(EHumanFlag a)
     {
-        buflags = (EHumanFlag)((byte)buflags | (byte)a);
+        buflags |= a;
     }
 
     internal void ClearFlag(EHumanFlag a)
     {
-        buflags = (EHumanFlag)((byte)buflags & (byte)~(byte)a);
+        buflags &= ~a;
     }
 
     #region Properties
@@ -224,7 +224,7 @@ internal partial class MatchRecord
 
     internal void Set(EMatchFlag a)
     {
-        buflags = (EMatchFlag)((byte)buflags | (byte)a);
+        buflags |= a;
     }
 
     /// <summary>
@@ -233,27 +233,27 @@ internal partial class MatchRecord
     /// </summary>
     internal void Set(EMatchFlag a, ESide b)
     {
-        buflags = (EMatchFlag)((byte)buflags | (byte)((byte)a << (int)b));
+        buflags |= (EMatchFlag)((byte)a << (int)b);
     }
 
     internal void ClearFlag(EMatchFlag a)
     {
-        buflags = (EMatchFlag)((byte)buflags & (byte)~(byte)a);
+        buflags &= ~a;
     }
 
     internal void ClearFlagAt(EMatchFlag a, ESide b)
     {
-        buflags = (EMatchFlag)((byte)buflags & (byte)~(byte)((byte)a << (int)b));
+        buflags &= ~(EMatchFlag)((byte)a << (int)b);
     }
 
     internal bool HasFlag(EMatchFlag a)
     {
-        return (byte)((byte)buflags & (byte)a) != 0;
+        return (buflags & a) != 0;
     }
 
     internal bool HasFlagAt(EMatchFlag a, ESide b)
     {
-        return (byte)((byte)buflags & (byte)((byte)a << (int)b)) != 0;
+        return (buflags & (EMatchFlag)((byte)a << (int)b)) != 0;
     }
 
     /// <summary>
