@@ -23,19 +23,19 @@ internal partial class PlayerRecord
     /// <summary>
     /// Flags are stored in one byte, so only the low eight bits of EHumanFlag values take effect.
     /// </summary>
-    internal bool HasFlag(EHumanFlag a)
+    internal bool HasFlag(EHumanFlag flag)
     {
-        return (buflags & a) != 0;
+        return (buflags & flag) != 0;
     }
 
-    internal void Set(EHumanFlag a)
+    internal void Set(EHumanFlag flag)
     {
-        buflags |= a;
+        buflags |= flag;
     }
 
-    internal void ClearFlag(EHumanFlag a)
+    internal void ClearFlag(EHumanFlag flag)
     {
-        buflags &= ~a;
+        buflags &= ~flag;
     }
 
     #region Properties
@@ -149,38 +149,38 @@ internal partial class PlayerRecord
     /// Field order here is the save format and must match Load exactly; writes flags, region, two
     /// competitions each followed by its best rank, partners, then the scalar fields.
     /// </summary>
-    internal int Save(CBaseIO a)
+    internal int Save(CBaseIO io)
     {
-        a.WriteByte((byte)buflags);
+        io.WriteByte((byte)buflags);
 
-        a.WriteByte(Region);
+        io.WriteByte(Region);
         
         // Loops a fixed 2 times while Load loops Compet.Length; both hold only while Compet keeps
         // two entries.
         for (int i = 0; i < 2; i ++)
         {
-            Compet[i].Save(a);
+            Compet[i].Save(io);
 
-            a.WriteShort(BestRank[i]);
+            io.WriteShort(BestRank[i]);
         }
         
         for (int i = 0; i < Partner.Length; i ++)
         {
-            a.WriteShort(Partner[i]);
+            io.WriteShort(Partner[i]);
         }
 
-        a.WriteShort(Score);
-        a.WriteSByte(Morale);
-        a.WriteSByte(Fatigue);
-        a.WriteFloat(Energy);
-        a.WriteShort(CurrentLocation);
-        a.WriteShort(TourNum);
-        a.WriteSByte(NbTrainingHour);
-        a.WriteSByte(Form);
-        a.WriteByte(Condition);
-        a.WriteByte(Mood);
-        a.WriteFloat(Confidence);
-        a.WriteShort(TrainingSurface);
+        io.WriteShort(Score);
+        io.WriteSByte(Morale);
+        io.WriteSByte(Fatigue);
+        io.WriteFloat(Energy);
+        io.WriteShort(CurrentLocation);
+        io.WriteShort(TourNum);
+        io.WriteSByte(NbTrainingHour);
+        io.WriteSByte(Form);
+        io.WriteByte(Condition);
+        io.WriteByte(Mood);
+        io.WriteFloat(Confidence);
+        io.WriteShort(TrainingSurface);
 
         return 1;
     }
@@ -189,26 +189,26 @@ internal partial class PlayerRecord
     /// iSaveCfgID is passed to each competition so it can read older layouts; the fields read here
     /// have no version branches.
     /// </summary>
-    internal void Load(CBaseIO a, int iSaveCfgID)
+    internal void Load(CBaseIO io, int iSaveCfgID)
     {
-        buflags = (EHumanFlag)a.ReadByte(); Region = a.ReadByte();
+        buflags = (EHumanFlag)io.ReadByte(); Region = io.ReadByte();
         for (int i = 0; i < Compet.Length; i++)
         {
-            Compet[i].Load(a, iSaveCfgID); BestRank[i] = a.ReadShort();
+            Compet[i].Load(io, iSaveCfgID); BestRank[i] = io.ReadShort();
         }
         for (int i = 0; i < Partner.Length; i++)
         {
-            Partner[i] = a.ReadShort();
+            Partner[i] = io.ReadShort();
         }
-        Score = a.ReadShort(); Morale = a.ReadSByte(); Fatigue = a.ReadSByte(); Energy = a.ReadFloat(); CurrentLocation = a.ReadShort(); TourNum = a.ReadShort(); NbTrainingHour = a.ReadSByte(); Form = a.ReadSByte(); Condition = a.ReadByte(); Mood = a.ReadByte(); Confidence = a.ReadFloat(); TrainingSurface = a.ReadShort();
+        Score = io.ReadShort(); Morale = io.ReadSByte(); Fatigue = io.ReadSByte(); Energy = io.ReadFloat(); CurrentLocation = io.ReadShort(); TourNum = io.ReadShort(); NbTrainingHour = io.ReadSByte(); Form = io.ReadSByte(); Condition = io.ReadByte(); Mood = io.ReadByte(); Confidence = io.ReadFloat(); TrainingSurface = io.ReadShort();
     }
 
     /// <summary>
-    /// Returns the first entry of rank kind b for competition a; a must be 0 or 1.
+    /// Returns the first entry of the given rank kind for competition competIndex, which must be 0 or 1.
     /// </summary>
-    internal int GetRank(int a, ERankKind b)
+    internal int GetRank(int competIndex, ERankKind kind)
     {
-        return Compet[a].Rank[(int)b][0].Value;
+        return Compet[competIndex].Rank[(int)kind][0].Value;
     }
 }
 
@@ -222,82 +222,82 @@ internal partial class MatchRecord
     internal short[][] Pos = CArray.Create2D<short>(2, 2, true);
     internal sbyte[][] SetOutcomes = CArray.Create2D<sbyte>(2, 2, true);
 
-    internal void Set(EMatchFlag a)
+    internal void Set(EMatchFlag flag)
     {
-        buflags |= a;
+        buflags |= flag;
     }
 
     /// <summary>
     /// Side-specific flags are the base flag shifted left by the side value, e.g. a flag of 1 on
     /// side 1 sets bit 2. The shifted bit must still fit in the byte or it is lost.
     /// </summary>
-    internal void Set(EMatchFlag a, ESide b)
+    internal void Set(EMatchFlag flag, ESide side)
     {
-        buflags |= (EMatchFlag)((byte)a << (int)b);
+        buflags |= (EMatchFlag)((byte)flag << (int)side);
     }
 
-    internal void ClearFlag(EMatchFlag a)
+    internal void ClearFlag(EMatchFlag flag)
     {
-        buflags &= ~a;
+        buflags &= ~flag;
     }
 
-    internal void ClearFlagAt(EMatchFlag a, ESide b)
+    internal void ClearFlagAt(EMatchFlag flag, ESide side)
     {
-        buflags &= ~(EMatchFlag)((byte)a << (int)b);
+        buflags &= ~(EMatchFlag)((byte)flag << (int)side);
     }
 
-    internal bool HasFlag(EMatchFlag a)
+    internal bool HasFlag(EMatchFlag flag)
     {
-        return (buflags & a) != 0;
+        return (buflags & flag) != 0;
     }
 
-    internal bool HasFlagAt(EMatchFlag a, ESide b)
+    internal bool HasFlagAt(EMatchFlag flag, ESide side)
     {
-        return (buflags & (EMatchFlag)((byte)a << (int)b)) != 0;
+        return (buflags & (EMatchFlag)((byte)flag << (int)side)) != 0;
     }
 
     /// <summary>
     /// Writes 2x2 entries interleaved per cell (points, position, set outcome), then the scalars;
     /// Load reads the same order.
     /// </summary>
-    internal int Write(CBaseIO a)
+    internal int Write(CBaseIO io)
     {
         for (int i = 0; i < 2; i++)
         {
             for (int j = 0; j < 2; j++)
             {
-                a.WriteShort(Points[i][j]);
-                a.WriteShort(Pos[i][j]);
-                a.WriteSByte(SetOutcomes[i][j]);
+                io.WriteShort(Points[i][j]);
+                io.WriteShort(Pos[i][j]);
+                io.WriteSByte(SetOutcomes[i][j]);
             }
         }
 
-        a.WriteShort(Score);
-        a.WriteShort(Partner);
-        a.WriteByte((byte)buflags);
-        a.WriteSByte(LostRound);
-        a.WriteInt(Gain);
+        io.WriteShort(Score);
+        io.WriteShort(Partner);
+        io.WriteByte((byte)buflags);
+        io.WriteSByte(LostRound);
+        io.WriteInt(Gain);
 
         return 0;
     }
 
-    internal void Load(CBaseIO a, int iSaveCfgID)
+    internal void Load(CBaseIO io, int iSaveCfgID)
     {
         for (int i = 0; i < 2; i++)
         {
             for (int j = 0; j < 2; j++)
             {
-                Points[i][j] = a.ReadShort();
-                Pos[i][j] = a.ReadShort();
-                SetOutcomes[i][j] = a.ReadSByte();
+                Points[i][j] = io.ReadShort();
+                Pos[i][j] = io.ReadShort();
+                SetOutcomes[i][j] = io.ReadSByte();
             }
         }
 
-        Score = a.ReadShort();
-        Partner = a.ReadShort();
-        buflags = (EMatchFlag)a.ReadByte();
-        LostRound = a.ReadSByte();
-        Gain = a.ReadInt();
+        Score = io.ReadShort();
+        Partner = io.ReadShort();
+        buflags = (EMatchFlag)io.ReadByte();
+        LostRound = io.ReadSByte();
+        Gain = io.ReadInt();
     }
 
     /// <summary>
@@ -316,16 +316,16 @@ internal partial class MatchRecord
         Gain = 0;
     }
 
-    internal void CopyFrom(MatchRecord a)
+    internal void CopyFrom(MatchRecord other)
     {
-        CArray.Copy(Points, a.Points, 0);
-        CArray.Copy(Pos, a.Pos, 0);
-        CArray.Copy(SetOutcomes, a.SetOutcomes, 0);
-        Score = a.Score;
-        Partner = a.Partner;
-        buflags = a.buflags;
-        LostRound = a.LostRound;
-        Gain = a.Gain;
+        CArray.Copy(Points, other.Points, 0);
+        CArray.Copy(Pos, other.Pos, 0);
+        CArray.Copy(SetOutcomes, other.SetOutcomes, 0);
+        Score = other.Score;
+        Partner = other.Partner;
+        buflags = other.buflags;
+        LostRound = other.LostRound;
+        Gain = other.Gain;
     }
 }
 
@@ -343,9 +343,9 @@ internal class ModelPreset
     /// <summary>
     /// A negative model count marks the model set as disabled.
     /// </summary>
-    internal bool IsModelDisabled (int a)
+    internal bool IsModelDisabled (int index)
     {
-        return NbModel [a] < 0;
+        return NbModel [index] < 0;
     }
 
     internal bool IsModelDisabledFor (bool a)
@@ -377,32 +377,32 @@ internal class OutfitConfig
         return 30;
     }
     
-    public void Write (CNetComSession a)
+    public void Write (CNetComSession session)
     {
-        a.WriteString (Name);
+        session.WriteString (Name);
 
-        a.WriteUInt16 (Num);
-        a.WriteUInt16 (Hue);
-        a.WriteSByte (Preset);
-        a.WriteByte (Saturation);
-        a.WriteByte (Brightness);
-        a.WriteByte (MinSat);
-        a.WriteByte (Model);
-        a.WriteBool (Invert);
+        session.WriteUInt16 (Num);
+        session.WriteUInt16 (Hue);
+        session.WriteSByte (Preset);
+        session.WriteByte (Saturation);
+        session.WriteByte (Brightness);
+        session.WriteByte (MinSat);
+        session.WriteByte (Model);
+        session.WriteBool (Invert);
     }
     
-    public void Read (CNetComReader a)
+    public void Read (CNetComReader reader)
     {
-        Name = a.ReadString ();
+        Name = reader.ReadString ();
 
-        Num = a.ReadUInt16 ();
-        Hue = a.ReadUInt16 ();
-        Preset = a.ReadSByte ();
-        Saturation = a.ReadByte ();
-        Brightness = a.ReadByte ();
-        MinSat = a.ReadByte ();
-        Model = a.ReadByte ();
-        Invert = a.ReadBoolean ();
+        Num = reader.ReadUInt16 ();
+        Hue = reader.ReadUInt16 ();
+        Preset = reader.ReadSByte ();
+        Saturation = reader.ReadByte ();
+        Brightness = reader.ReadByte ();
+        MinSat = reader.ReadByte ();
+        Model = reader.ReadByte ();
+        Invert = reader.ReadBoolean ();
     }
     
     internal void SetEmpty ()
@@ -419,16 +419,16 @@ internal class OutfitConfig
     /// <summary>
     /// Name is not copied; callers that need it copy it separately.
     /// </summary>
-    internal void CopyValuesFrom (OutfitConfig a)
+    internal void CopyValuesFrom (OutfitConfig other)
     {
-        Num = a.Num;
-        Hue = a.Hue;
-        Preset = a.Preset;
-        Saturation = a.Saturation;
-        Brightness = a.Brightness;
-        MinSat = a.MinSat;
-        Model = a.Model;
-        Invert = a.Invert;
+        Num = other.Num;
+        Hue = other.Hue;
+        Preset = other.Preset;
+        Saturation = other.Saturation;
+        Brightness = other.Brightness;
+        MinSat = other.MinSat;
+        Model = other.Model;
+        Invert = other.Invert;
     }
     
     /// <summary>
@@ -452,9 +452,9 @@ internal class OutfitConfig
         return !(a != b);
     }
 
-    public override bool Equals (object a)
+    public override bool Equals (object obj)
     {
-        OutfitConfig other = a as OutfitConfig;
+        OutfitConfig other = obj as OutfitConfig;
         if (ReferenceEquals (other, null))
         {
             return false;

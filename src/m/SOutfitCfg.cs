@@ -17,38 +17,38 @@ namespace m
         /// The name is written only for non-empty outfits; Load reads Num first and skips the name
         /// on the same condition, so the order must stay in step.
         /// </summary>
-        internal int WriteOutfit(CBaseIO a)
+        internal int WriteOutfit(CBaseIO io)
         {
-            a.WriteUInt16(Num);
+            io.WriteUInt16(Num);
             if (!IsEmpty())
-                a.WriteString (Name);
-            a.WriteUInt16(Hue);
-            a.WriteSByte(Preset);
-            a.WriteByte(Saturation);
-            a.WriteByte(Brightness);
-            a.WriteByte(MinSat);
-            a.WriteByte(Model);
-            a.WriteBool(Invert);
+                io.WriteString (Name);
+            io.WriteUInt16(Hue);
+            io.WriteSByte(Preset);
+            io.WriteByte(Saturation);
+            io.WriteByte(Brightness);
+            io.WriteByte(MinSat);
+            io.WriteByte(Model);
+            io.WriteBool(Invert);
 
             return 0;
         }
 
-        internal void Load(CBaseIO a, int b)
+        internal void Load(CBaseIO io, int iSaveCfgID)
         {
-            Num = a.ReadUInt16();
+            Num = io.ReadUInt16();
             // Empty outfits carry no name in the stream, so the name is set to empty rather than
             // read.
             Name = IsEmpty()
                        ? string.Empty
-                       : a.ReadString();
+                       : io.ReadString();
 
-            Hue = a.ReadUInt16();
-            Preset = a.ReadSByte();
-            Saturation = a.ReadByte();
-            Brightness = a.ReadByte();
-            MinSat = a.ReadByte();
-            Model = a.ReadByte();
-            Invert = a.ReadBoolean();
+            Hue = io.ReadUInt16();
+            Preset = io.ReadSByte();
+            Saturation = io.ReadByte();
+            Brightness = io.ReadByte();
+            MinSat = io.ReadByte();
+            Model = io.ReadByte();
+            Invert = io.ReadBoolean();
         }
 
         internal void ResetAll ()
@@ -65,11 +65,11 @@ namespace m
             SetEmpty ();
         }
 
-        internal void CopyFrom(SOutfitCfg a)
+        internal void CopyFrom(SOutfitCfg other)
         {
-            CopyValuesFrom (a);
+            CopyValuesFrom (other);
 
-            Name = a.Name;
+            Name = other.Name;
         }
 
         /// <summary>
