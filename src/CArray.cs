@@ -3,39 +3,39 @@ using System;
 internal static class CArray
 {
     /// <summary>
-    /// A jagged array of a rows; with c set, each row is made with b columns.
+    /// A jagged array of rows; with createRows set, each row is made with the given columns.
     /// </summary>
-    internal static T[][] Create2D<T>(int a, int b, bool c)
+    internal static T[][] Create2D<T>(int rows, int columns, bool createRows)
     {
-        T[][] Array2D = new T[a][];
-        for (int i = 0; c && i < a; i++)
+        T[][] Array2D = new T[rows][];
+        for (int i = 0; createRows && i < rows; i++)
         {
-            Array2D[i] = new T[b];
+            Array2D[i] = new T[columns];
         }
         return Array2D;
     }
 
-    internal static void Clear<T>(T[][] a)
+    internal static void Clear<T>(T[][] array)
     {
-        Fill(a, default(T));
+        Fill(array, default(T));
     }
 
-    internal static void Fill<T>(T[][] a, T b)
+    internal static void Fill<T>(T[][] array, T value)
     {
-        foreach (T[] Row in a)
+        foreach (T[] Row in array)
         {
-            Array.Fill(Row, b);
+            Array.Fill(Row, value);
         }
     }
 
     /// <summary>
-    /// Copies the rows of b into a, from row c on.
+    /// Copies the rows of source into destination, from firstRow on.
     /// </summary>
-    internal static void Copy<T>(T[][] a, T[][] b, int c)
+    internal static void Copy<T>(T[][] destination, T[][] source, int firstRow)
     {
-        for (int i = c; i < b.Length; i++)
+        for (int i = firstRow; i < source.Length; i++)
         {
-            Array.Copy(b[i], a[i], b[i].Length);
+            Array.Copy(source[i], destination[i], source[i].Length);
         }
     }
 }
@@ -45,11 +45,11 @@ internal static class CAssert
     /// <summary>
     /// A failed check throws, so it is seen.
     /// </summary>
-    internal static void Check(bool a, string b)
+    internal static void Check(bool condition, string message)
     {
-        if (!a)
+        if (!condition)
         {
-            throw new InvalidOperationException("Check failed: " + b);
+            throw new InvalidOperationException("Check failed: " + message);
         }
     }
 }

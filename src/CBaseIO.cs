@@ -12,20 +12,20 @@ internal class CBaseIO : IDisposable
     readonly BinaryReader m_Reader;
     readonly BinaryWriter m_Writer;
 
-    internal CBaseIO(Stream a)
+    internal CBaseIO(Stream stream)
     {
-        m_Stream = a;
-        m_Reader = a.CanRead ? new BinaryReader(a, Encoding.UTF8, true) : null;
-        m_Writer = a.CanWrite ? new BinaryWriter(a, Encoding.UTF8, true) : null;
+        m_Stream = stream;
+        m_Reader = stream.CanRead ? new BinaryReader(stream, Encoding.UTF8, true) : null;
+        m_Writer = stream.CanWrite ? new BinaryWriter(stream, Encoding.UTF8, true) : null;
     }
 
     /// <summary>
     /// The game's files all live in its folder, the working directory, so a name is looked up
-    /// there whether b marks it as local or not.
+    /// there whether it is marked as local or not.
     /// </summary>
-    internal static bool FileExists(string a, bool b)
+    internal static bool FileExists(string fileName, bool local)
     {
-        return File.Exists(a);
+        return File.Exists(fileName);
     }
 
     public void Dispose()
@@ -34,14 +34,14 @@ internal class CBaseIO : IDisposable
         m_Stream.Dispose();
     }
 
-    internal void WriteByte(byte a) { m_Writer.Write(a); }
-    internal void WriteSByte(sbyte a) { m_Writer.Write(a); }
-    internal void WriteBool(bool a) { m_Writer.Write(a); }
-    internal void WriteShort(short a) { m_Writer.Write(a); }
-    internal void WriteUInt16(ushort a) { m_Writer.Write(a); }
-    internal void WriteInt(int a) { m_Writer.Write(a); }
-    internal void WriteFloat(float a) { m_Writer.Write(a); }
-    internal void WriteString(string a) { m_Writer.Write(a); }
+    internal void WriteByte(byte value) { m_Writer.Write(value); }
+    internal void WriteSByte(sbyte value) { m_Writer.Write(value); }
+    internal void WriteBool(bool value) { m_Writer.Write(value); }
+    internal void WriteShort(short value) { m_Writer.Write(value); }
+    internal void WriteUInt16(ushort value) { m_Writer.Write(value); }
+    internal void WriteInt(int value) { m_Writer.Write(value); }
+    internal void WriteFloat(float value) { m_Writer.Write(value); }
+    internal void WriteString(string value) { m_Writer.Write(value); }
 
     internal byte ReadByte() { return m_Reader.ReadByte(); }
     internal sbyte ReadSByte() { return m_Reader.ReadSByte(); }
@@ -58,7 +58,7 @@ internal class CBaseIO : IDisposable
 /// </summary>
 internal class CNetComSession : CBaseIO
 {
-    internal CNetComSession(Stream a) : base(a)
+    internal CNetComSession(Stream stream) : base(stream)
     {
     }
 }
@@ -68,7 +68,7 @@ internal class CNetComSession : CBaseIO
 /// </summary>
 internal class CNetComReader : CBaseIO
 {
-    internal CNetComReader(Stream a) : base(a)
+    internal CNetComReader(Stream stream) : base(stream)
     {
     }
 }

@@ -1,9 +1,9 @@
 internal static class CCompetList
 {
-    internal static CWorldTour.CCompetition[] Create(int a)
+    internal static CWorldTour.CCompetition[] Create(int count)
     {
-        CWorldTour.CCompetition[] Compets = new CWorldTour.CCompetition[a];
-        for (int i = 0; i < a; i++)
+        CWorldTour.CCompetition[] Compets = new CWorldTour.CCompetition[count];
+        for (int i = 0; i < count; i++)
         {
             Compets[i] = new CWorldTour.CCompetition();
         }

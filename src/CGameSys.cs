@@ -40,18 +40,18 @@ internal class CGameSys : MonoBehaviour
     internal bool m_Trial;
 
     /// <summary>
-    /// Phase 1: starts the init timer and reads the local ini file a from the game's folder.
+    /// Phase 1: starts the init timer and reads the local ini file from the game's folder.
     /// </summary>
-    internal void Init(string a)
+    internal void Init(string iniFileName)
     {
         m_Initializing = EInitPhase.Phase1;
         CGlobal.m_Timer.Start();
-        CGlobal.m_pLocalFile = new CIniFile(a);
+        CGlobal.m_pLocalFile = new CIniFile(iniFileName);
     }
 
-    internal void Init_Phase2(string a)
+    internal void Init_Phase2(string gameName)
     {
-        Debug.Log("Init_Phase2 - " + a);
+        Debug.Log("Init_Phase2 - " + gameName);
         m_Initializing = EInitPhase.None;
     }
 

@@ -18,9 +18,9 @@ internal static class CGlobal
         return m_TrialValues[a];
     }
 
-    internal static int Index(bool a)
+    internal static int Index(bool value)
     {
-        return a ? 1 : 0;
+        return value ? 1 : 0;
     }
 }
 
@@ -61,80 +61,81 @@ internal class CIniFile
     readonly string m_Path;
     readonly Dictionary<string, Dictionary<string, string>> m_Sections = new Dictionary<string, Dictionary<string, string>>();
 
-    internal CIniFile(string a)
+    internal CIniFile(string path)
     {
-        m_Path = a;
-        if (!File.Exists(a))
+        m_Path = path;
+        if (!File.Exists(path))
         {
             return;
         }
         Dictionary<string, string> Section = null;
-        foreach (string SLine in File.ReadAllLines(a))
+        foreach (string SRawLine in File.ReadAllLines(path))
         {
-            string S = SLine.Trim();
-            int I = S.IndexOf('=');
-            if (S.StartsWith("[") && S.EndsWith("]"))
+            string SLine = SRawLine.Trim();
+            int IEquals = SLine.IndexOf('=');
+            if (SLine.StartsWith("[") && SLine.EndsWith("]"))
             {
-                Section = GetSection(S.Substring(1, S.Length - 2));
+                Section = GetSection(SLine.Substring(1, SLine.Length - 2));
             }
-            else if (Section != null && I > 0)
+            else if (Section != null && IEquals > 0)
             {
-                Section[S.Substring(0, I).Trim()] = S.Substring(I + 1).Trim();
+                Section[SLine.Substring(0, IEquals).Trim()] = SLine.Substring(IEquals + 1).Trim();
             }
         }
     }
 
-    Dictionary<string, string> GetSection(string a)
+    Dictionary<string, string> GetSection(string name)
     {
         Dictionary<string, string> Section;
-        if (!m_Sections.TryGetValue(a, out Section))
+        if (!m_Sections.TryGetValue(name, out Section))
         {
             Section = new Dictionary<string, string>();
-            m_Sections[a] = Section;
+            m_Sections[name] = Section;
         }
         return Section;
     }
 
-    double GetDouble(string a, string b, double c)
+    double GetDouble(string section, string key, double defaultValue)
     {
-        Dictionary<string, string> Section;
-        string S;
-        double D;
-        return m_Sections.TryGetValue(a, out Section) && Section.TryGetValue(b, out S)
-               && double.TryParse(S, NumberStyles.Float, CultureInfo.InvariantCulture, out D) ? D : c;
+        Dictionary<string, string> Entries;
+        string SValue;
+        double DValue;
+        return m_Sections.TryGetValue(section, out Entries) && Entries.TryGetValue(key, out SValue)
+               && double.TryParse(SValue, NumberStyles.Float, CultureInfo.InvariantCulture, out DValue)
+               ? DValue : defaultValue;
     }
 
-    internal void SetDouble(string a, string b, double c)
+    internal void SetDouble(string section, string key, double value)
     {
-        GetSection(a)[b] = c.ToString("R", CultureInfo.InvariantCulture);
+        GetSection(section)[key] = value.ToString("R", CultureInfo.InvariantCulture);
     }
 
-    internal bool GetBool(string a, string b, bool c)
+    internal bool GetBool(string section, string key, bool defaultValue)
     {
-        return GetDouble(a, b, c ? 1 : 0) != 0;
+        return GetDouble(section, key, defaultValue ? 1 : 0) != 0;
     }
 
-    internal void SetBool(string a, string b, bool c)
+    internal void SetBool(string section, string key, bool value)
     {
-        SetDouble(a, b, c ? 1 : 0);
+        SetDouble(section, key, value ? 1 : 0);
     }
 
     /// <summary>
-    /// With d set, a missing key is added with the default c.
+    /// With addIfMissing set, a missing key is added with its default value.
     /// </summary>
-    internal int GetInt(string a, string b, int c, bool d)
+    internal int GetInt(string section, string key, int defaultValue, bool addIfMissing)
     {
-        if (d && !GetSection(a).ContainsKey(b))
+        if (addIfMissing && !GetSection(section).ContainsKey(key))
         {
-            SetDouble(a, b, c);
+            SetDouble(section, key, defaultValue);
         }
-        return (int)GetDouble(a, b, c);
+        return (int)GetDouble(section, key, defaultValue);
     }
 
     /// <summary>
-    /// Writes the file to a, or to the path it was read from when a is null.
+    /// Writes the file to path, or to the path it was read from when path is null.
     /// </summary>
-    internal void WriteToPath(string a)
+    internal void WriteToPath(string path)
     {
         List<string> Lines = new List<string>();
         foreach (KeyValuePair<string, Dictionary<string, string>> Section in m_Sections)
@@ -145,6 +146,6 @@ internal class CIniFile
                 Lines.Add(Entry.Key + "=" + Entry.Value);
             }
         }
-        File.WriteAllLines(a ?? m_Path, Lines);
+        File.WriteAllLines(path ?? m_Path, Lines);
     }
 }

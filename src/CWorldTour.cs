@@ -41,26 +41,26 @@ internal class CWorldTour
             }
         }
 
-        internal void Save(CBaseIO a)
+        internal void Save(CBaseIO io)
         {
             foreach (List<CEntry> Entries in Rank)
             {
-                a.WriteShort((short)Entries.Count);
+                io.WriteShort((short)Entries.Count);
                 foreach (CEntry Entry in Entries)
                 {
-                    a.WriteInt(Entry.Value);
+                    io.WriteInt(Entry.Value);
                 }
             }
         }
 
-        internal void Load(CBaseIO a, int iSaveCfgID)
+        internal void Load(CBaseIO io, int iSaveCfgID)
         {
             foreach (List<CEntry> Entries in Rank)
             {
                 Entries.Clear();
-                for (int i = a.ReadShort(); i > 0; i--)
+                for (int i = io.ReadShort(); i > 0; i--)
                 {
-                    Entries.Add(new CEntry { Value = a.ReadInt() });
+                    Entries.Add(new CEntry { Value = io.ReadInt() });
                 }
             }
         }
@@ -87,7 +87,7 @@ internal class CWorldTour
     /// <summary>
     /// A fresh tour has one active human player, no matches and empty outfits.
     /// </summary>
-    internal void reset_tour_db(EResetMode a)
+    internal void reset_tour_db(EResetMode mode)
     {
         m_Players.Clear();
         m_Players.Add(new PlayerRecord { Human = true, Active = true });
@@ -99,13 +99,13 @@ internal class CWorldTour
     }
 
     /// <summary>
-    /// Starts a fresh tour, in the world tour when a is set.
+    /// Starts a fresh tour, in the world tour when inWT is set.
     /// </summary>
-    internal void ResetForFreshStart(bool a)
+    internal void ResetForFreshStart(bool inWT)
     {
         reset_tour_db(EResetMode.Normal);
         m_SaveCorrupted = false;
-        m_IsInWT = a;
+        m_IsInWT = inWT;
     }
 
     /// <summary>
@@ -124,9 +124,9 @@ internal class CWorldTour
         m_Matches.Clear();
     }
 
-    internal void SaveTour(string a, ESaveMode b)
+    internal void SaveTour(string fileName, ESaveMode mode)
     {
-        using (CBaseIO IO = new CBaseIO(File.Create(a)))
+        using (CBaseIO IO = new CBaseIO(File.Create(fileName)))
         {
             IO.WriteInt(CGame.CurrentSaveVersion);
             IO.WriteShort((short)m_Players.Count);
@@ -147,17 +147,17 @@ internal class CWorldTour
     }
 
     /// <summary>
-    /// Loads the save a, if there is one; a version outside the game's range marks the save as
+    /// Loads the save, if there is one; a version outside the game's range marks the save as
     /// corrupted and loads nothing. A file that breaks off throws.
     /// </summary>
-    internal void Load(string a, bool b)
+    internal void Load(string fileName, bool local)
     {
         m_SaveCorrupted = false;
-        if (!CBaseIO.FileExists(a, b))
+        if (!CBaseIO.FileExists(fileName, local))
         {
             return;
         }
-        using (CBaseIO IO = new CBaseIO(File.OpenRead(a)))
+        using (CBaseIO IO = new CBaseIO(File.OpenRead(fileName)))
         {
             int iSaveCfgID = IO.ReadInt();
             if (iSaveCfgID < CGame.MinSaveVersion || iSaveCfgID > CGame.MaxSaveVersion)

@@ -10,14 +10,14 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object a)
+        public static void Log(object message)
         {
-            Console.WriteLine(a);
+            Console.WriteLine(message);
         }
 
-        public static void LogFormat(string a, params object[] b)
+        public static void LogFormat(string format, params object[] args)
         {
-            Console.WriteLine(a, b);
+            Console.WriteLine(format, args);
         }
     }
 }
